@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Btn_Error : MonoBehaviour 
+{
+    public void quiteGame()
+    {
+        Application.Quit();
+    }
+
+}

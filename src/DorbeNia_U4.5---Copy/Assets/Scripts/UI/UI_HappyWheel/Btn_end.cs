@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Btn_end : MonoBehaviour
+{
+    public void On_click()
+    {
+        UI_End.Instance.SetShow(false);
+        UICamera.selectedObject = Hero.Myhero.m_lastBtn;
+        UI_stageselect.Instance.SetDates(Hero.Myhero.m_TixingToStart);
+    }
+}
