@@ -44,10 +44,11 @@ public class LoadControl : MonoBehaviour
     public float m_ProgressA { get; set; }
     public Transform m_BarA;
     public TextMesh m_labelA;
+    public string m_AssetServerURL = "http://203.0.113.10:471/";
 
     private void AllDataPath()
     {
-        m_IP = "http://203.0.113.10:471/";
+        m_IP = m_AssetServerURL;
 
         m_completeDownload_directorylist = false;
         m_completeDownload_version = false;

@@ -13,6 +13,8 @@ public class UIpanelLoad : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        m_panelpathnamelist.AddRange(m_PanelPathName);
+        LoadUIpanel(transform);
     }
 
     void Start()

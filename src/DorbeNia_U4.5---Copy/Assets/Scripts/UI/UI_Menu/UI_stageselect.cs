@@ -203,7 +203,7 @@ public class UI_stageselect : MonoBehaviour
         if (Hero.Myhero.m_ShowUnlock > 0)
         {
             Invoke("setUnlock", 2.5f);
-            m_StageItemList[Hero.Myhero.m_ShowUnlock].m_sprite.name = "circle_1";
+            m_StageItemList[Hero.Myhero.m_ShowUnlock].m_sprite.spriteName = "circle_1";
             m_StageItemList[Hero.Myhero.m_ShowUnlock].m_sprite.MakePixelPerfect();
             m_ToBeUnlock = m_StageItemList[Hero.Myhero.m_ShowUnlock].m_lockGameobject;
             m_ToBeUnlock.SetActive(true);
@@ -219,7 +219,7 @@ public class UI_stageselect : MonoBehaviour
     private void setUnlock()
     {
         CancelInvoke("setUnlock");
-        m_StageItemList[Hero.Myhero.m_ShowUnlock].m_sprite.name = "circle_2";
+        m_StageItemList[Hero.Myhero.m_ShowUnlock].m_sprite.spriteName = "circle_2";
         m_StageItemList[Hero.Myhero.m_ShowUnlock].m_sprite.MakePixelPerfect();
         GameObject newFireworkEffect = Instantiate(m_unlockEffect, m_ToBeUnlock.transform.position, Quaternion.identity) as GameObject;
         newFireworkEffect.transform.localScale = Vector3.one;
