@@ -120,7 +120,7 @@ public static class Program
                 Thread.Sleep(TimeSpan.FromSeconds(sleep));
         }
 
-        ApplicationQuit();
+        Application.Quit();
         Console.WriteLine("quit");
         return 0;
     }
@@ -136,12 +136,6 @@ public static class Program
     {
         string value = Environment.GetEnvironmentVariable(name);
         return string.IsNullOrEmpty(value) ? fallback : value;
-    }
-
-    // 游戏结束: Application.Quit 像 Unity 一样给每个脚本发 OnApplicationQuit (已退出时不再重复)
-    static void ApplicationQuit()
-    {
-        Application.Quit();
     }
 
     // 焦点: 同名的激活物体, 有按钮的优先

@@ -101,6 +101,12 @@ namespace CrazyGuess.Tests
 			Game.Key(KeyCode.Escape);
 			Assert.False(UI_buytips_xiaomi.Instance.m_UIroot.activeSelf);
 			Assert.True(UI_stageselect.Instance.m_IsShow);
+			Game.Key(KeyCode.Escape);
+			Game.Key(KeyCode.Escape);
+			Assert.True(UI_Exit.Instance.m_UIroot.activeSelf);
+			Game.Key(KeyCode.Escape);
+			Assert.False(UI_Exit.Instance.m_UIroot.activeSelf);
+			Assert.True(UI_TixingPanel.Instance.m_IsShow);
 		}
 
 		[Fact]

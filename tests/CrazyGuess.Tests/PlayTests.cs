@@ -103,8 +103,7 @@ namespace CrazyGuess.Tests
 			QuestionItem right = UI_GamePanel.Instance.m_QuestionItemList.Single(q => q.m_Correctindex == 1);
 			Assert.Equal("correct", right.m_background.spriteName);
 			Assert.Equal(0, Hero.Myhero.m_itemNum);
-			Game.Until(() => Role.Items == 0);
-			Assert.Equal(daoju + 1, Game.Server.TongjiDaoju);
+			Game.Until(() => Role.Items == 0 && Game.Server.TongjiDaoju == daoju + 1);
 			Game.Until(() => UI_GamePanel.Instance.m_canpress);
 			Game.Run(1);
 			Game.Key(KeyCode.B);

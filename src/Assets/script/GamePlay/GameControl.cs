@@ -81,13 +81,7 @@ public class GameControl : MonoBehaviour
         else if (UI_TipsOK.Instance && UI_TipsOK.Instance.m_UIroot.activeSelf)
             UI_TipsOK.Instance.SetShow(false);
         else if (UI_Exit.Instance && UI_Exit.Instance.m_UIroot.activeSelf)
-        {
-            //同 Btn_exits 的 "否"
-            UI_Exit.Instance.SetShow(false);
-            GameUIControl.Instance.SetStatus(GameUIControl.UIpanelType.UI_TixingPanel, false);
-            if (Hero.Myhero.m_lastBtn != null)
-                UICamera.selectedObject = Hero.Myhero.m_lastBtn;
-        }
+            UI_Exit.Instance.m_Cancel.GetComponent<Btn_exits>().OnClick();   //同 "否"
         else if (UI_stageselect.Instance && UI_stageselect.Instance.m_IsShow)
         {
             if (UI_stageselect.Instance.m_canEscapeReturn)
