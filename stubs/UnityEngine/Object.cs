@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object other ? this == other : o == null && IsNull(this); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-		public override string ToString() { return name; }
 
 		public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone((GameObject)original, position); }
@@ -171,9 +170,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
-		public Transform Find(string name) { return m_children.Find(t => t.name == name); }
 
 		// 只有位移, 不含父节点的缩放与旋转
 		public Vector3 position

@@ -25,7 +25,6 @@ namespace UnityEngine
 			double cos = (from.x * to.x + from.y * to.y + from.z * to.z) / (from.magnitude * to.magnitude);
 			return (float)(Math.Acos(Math.Max(-1.0, Math.Min(1.0, cos))) * 180.0 / Math.PI);
 		}
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	public struct Quaternion
@@ -53,7 +52,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; internal set; }
 		public static float timeScale = 1f;
-		public static float time { get { return (float)Engine.s_now; } }
 	}
 
 	public static class Screen
