@@ -162,7 +162,7 @@ public static class Scenes
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         camera.AddComponent<AudioListener>();
-        camera.AddComponent<AudioSource>();
+        camera.AddComponent<AudioSource>().Play();     // 场景音乐, 像 Unity 的 play on awake
         new GameObject("CreatGameSounds").AddComponent<CreatGameSounds>().m_GameSounds = Engine.Prefab("GameSounds");
     }
 

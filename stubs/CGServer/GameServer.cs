@@ -20,7 +20,7 @@ namespace CGServer
 		public int SPCountdown;
 		public int Items = 3;
 		public int UsedHelp;
-		public int HaveReminded = 1;
+		public int HaveReminded;
 		public int FirstWheel = 1;
 		public long OfflineTime;
 		public int[] Best = new int[70];      // slot = roleDataLocate + stage, -1 = locked
@@ -265,8 +265,8 @@ namespace CGServer
 			return 1;
 		}
 
-		// 支付: the first paid bill gives its item and Item_Config's ItemNum (hint items 100–102 are also added to
-		// the role); no paid bill → 1.
+		// 支付: the first paid bill gives its item and Item_Config's ItemNum (hint items 100–102 and SP 200–202 are also
+		// added to the role); no paid bill → 1.
 		private short Pay(Role my, string[] bills, Dictionary<byte, object> a)
 		{
 			foreach (string bill in bills)
@@ -278,6 +278,10 @@ namespace CGServer
 					if (itemId / 100 == 1)
 					{
 						my.Items += m_itemNum[itemId];
+					}
+					else if (itemId / 100 == 2)
+					{
+						my.SP += m_itemNum[itemId];
 					}
 					a[14] = itemId;
 					a[15] = m_itemNum[itemId];

@@ -151,8 +151,8 @@ namespace UnityEngine
 		public float pitch = 1f, volume = 1f;
 		public bool loop;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Pause() { isPlaying = false; }
+		public void Play() { isPlaying = true; Console.WriteLine("[bgm] play"); }
+		public void Pause() { isPlaying = false; Console.WriteLine("[bgm] pause"); }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { Console.WriteLine("[sound] " + clip.name); }
 	}
 

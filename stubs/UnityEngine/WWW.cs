@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): WWW downloads, asset bundles, and the Android activity (payment SDK).
 using System;
+using System.Collections;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -80,10 +81,22 @@ namespace UnityEngine
 			if (!receiver) return;
 			switch (methodName)
 			{
-				case "SDKRequest_BuyItem": receiver.SendMessage("SDKHideLoading", string.Empty); break;
-				case "SDKRequest_GetBills": receiver.SendMessage("SDKGetBillsReturn", ";"); break;
-				case "CheckJoystick": receiver.SendMessage("NibiruJoyStickConnected", "0"); break;
+				case "SDKRequest_BuyItem": Reply(receiver, "SDKHideLoading", string.Empty); break;
+				case "SDKRequest_GetBills": Reply(receiver, "SDKGetBillsReturn", ";"); break;
+				case "CheckJoystick": Reply(receiver, "NibiruJoyStickConnected", "0"); break;
 			}
+		}
+
+		// UnitySendMessage 的回复在之后的一帧到达
+		static void Reply(GameObject receiver, string message, string value)
+		{
+			receiver.GetComponent<MonoBehaviour>().StartCoroutine(NextFrame(receiver, message, value));
+		}
+
+		static IEnumerator NextFrame(GameObject receiver, string message, string value)
+		{
+			yield return null;
+			receiver.SendMessage(message, value);
 		}
 	}
 }

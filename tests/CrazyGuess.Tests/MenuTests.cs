@@ -107,6 +107,12 @@ namespace CrazyGuess.Tests
 			Game.Key(KeyCode.Escape);
 			Assert.False(UI_Exit.Instance.m_UIroot.activeSelf);
 			Assert.True(UI_TixingPanel.Instance.m_IsShow);
+			Game.Play(0, 0);
+			Game.Key(KeyCode.B);
+			Assert.True(UI_buytips_xiaomi.Instance.m_UIroot.activeSelf);
+			Game.Key(KeyCode.Escape);
+			Assert.False(UI_buytips_xiaomi.Instance.m_UIroot.activeSelf);
+			Assert.False(UI_pause.Instance.m_IsShow);
 		}
 
 		[Fact]
@@ -132,6 +138,8 @@ namespace CrazyGuess.Tests
 			Game.Main(50);
 			Assert.True(UI_TixingPanel.Instance.m_SPCountGO.activeSelf);
 			Hero.Myhero.m_SPCD = 300;
+			GameControl.Instance.CheckSP();
+			Assert.Equal("05:00", UI_TixingPanel.Instance.m_lb_SPCD.text);
 			Game.Run(2);
 			Assert.InRange(Hero.Myhero.m_SPCD, 297, 299);
 			Assert.Equal(GameControl.Instance.SetSPCDData(Hero.Myhero.m_SPCD), UI_TixingPanel.Instance.m_lb_SPCD.text);
@@ -153,7 +161,10 @@ namespace CrazyGuess.Tests
 			System.Console.SetOut(output);
 			Game.Press("BuySP");
 			Assert.Equal(StringsConfig.Instance.GetString("lbl_spshu_1"), UI_buytips_xiaomi.Instance.m_BuyItemList[1].m_itemNum.text);
-			Game.Press("Buy_1");
+			UICamera.selectedObject = Game.Find("Buy_1");
+			Engine.PressKey(KeyCode.Return);
+			Engine.Frame(0.05f);
+			Assert.True(UI_loadingicon.Instance.m_UIroot.activeSelf);
 			Game.Run(5);
 			System.Console.SetOut(console);
 			Assert.Contains("[android] SDKRequest_BuyItem 201", output.ToString());
@@ -200,10 +211,15 @@ namespace CrazyGuess.Tests
 			Game.Run(1);
 			Assert.Single(Engine.Objects.Where(go => go.GetComponent<GameSounds>()));
 			AudioSource bgm = Camera.main.GetComponent<AudioSource>();
-			GameSounds.Instance.PauseBGM(false);
 			Assert.True(bgm.isPlaying);
+			System.Console.SetOut(output);
 			GameSounds.Instance.PauseBGM(true);
 			Assert.False(bgm.isPlaying);
+			GameSounds.Instance.PauseBGM(false);
+			System.Console.SetOut(console);
+			Assert.True(bgm.isPlaying);
+			Assert.Contains("[bgm] pause", output.ToString());
+			Assert.EndsWith("[bgm] play" + System.Environment.NewLine, output.ToString());
 		}
 
 		[Fact]

@@ -70,10 +70,11 @@ namespace CrazyGuess.Tests
 		public void TimeUp_CostsOneSP_AndMovesOn_AtZeroSPOffersSP()
 		{
 			Game.Play();
-			Hero.Myhero.m_SP = 2;
+			Hero.Myhero.m_SP = Role.SP = 2;
 			Game.Run(19.2f);
 			Assert.Equal("timeup", UI_GamePanel.Instance.m_dialogSprite.spriteName);
 			Assert.Equal(1, Hero.Myhero.m_SP);
+			Game.Until(() => Role.SP == 1);
 			Game.Run(3);
 			Assert.Equal(string.Format(StringsConfig.Instance.GetString("lbl_questionshu"), "2/10"), UI_GamePanel.Instance.m_QuestionDone.text);
 			Hero.Myhero.m_SP = 0;
@@ -137,6 +138,10 @@ namespace CrazyGuess.Tests
 			PhotonGame.Instance.Request_BuyItem("101,paid-bill");
 			Game.Until(() => Hero.Myhero.m_itemNum == 7);
 			Assert.Equal("7", UI_GamePanel.Instance.m_ItemCount.text);
+			int sp = Role.SP;
+			Game.Server.MarkPaid("sp-bill", 201);
+			PhotonGame.Instance.Request_BuyItem("201,sp-bill");
+			Game.Until(() => Role.SP == sp + Item_Config.Instance.ItemConfigList[201].m_ItemNum);
 		}
 
 		[Fact]
@@ -163,6 +168,13 @@ namespace CrazyGuess.Tests
 				Assert.Equal(sp + ItemConfig.Instance.ItemConfigList[4].m_SP, Hero.Myhero.m_SP);
 				Assert.Equal(items + ItemConfig.Instance.ItemConfigList[4].m_item, Hero.Myhero.m_itemNum);
 				Assert.False(UI_HappyWheel.Instance.m_isShow);
+				Game.Until(() => Role.SP == sp + ItemConfig.Instance.ItemConfigList[4].m_SP);
+				row.m_items[1] = "100|0|0|0|0|0|0|0";
+				UI_HappyWheel.Instance.SetShow(true);
+				Game.Press("Arrow");
+				Game.Until(() => Game.Find("Get"), 20);
+				Game.Press("Get");
+				Game.Until(() => Role.Items == items + ItemConfig.Instance.ItemConfigList[1].m_item);
 			}
 			finally
 			{

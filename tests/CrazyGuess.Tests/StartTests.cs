@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -118,8 +119,11 @@ namespace CrazyGuess.Tests
 		[Fact]
 		public void Configs_AreReadFromResources_AndAnUnknownStringIsUNKNOWN()
 		{
-			Assert.Equal(10, EnjoyConfig.Instance.EnjoyConfigList.Keys.Count(k => k >= 1000 && k < 2000));
-			Assert.Equal(10, SportsConfig.Instance.SportsConfigList.Keys.Count(k => k >= 2000 && k < 3000));
+			// 七个题型, 每关至少十题
+			foreach (ICollection<int> keys in new ICollection<int>[] { EnjoyConfig.Instance.EnjoyConfigList.Keys, EncyclopediaConfig.Instance.EncyclopediaConfigList.Keys,
+				MusicConfig.Instance.MusicConfigList.Keys, HistoryConfig.Instance.HistoryConfigList.Keys, GameConfig.Instance.GameConfigList.Keys,
+				DongmanConfig.Instance.DongmanConfigList.Keys, SportsConfig.Instance.SportsConfigList.Keys })
+				for (int stage = 1; stage <= 10; stage++) Assert.True(keys.Count(k => k >= stage * 1000 && k < (stage + 1) * 1000) >= 10, "stage " + stage);
 			Assert.Equal(6, Item_Config.Instance.ItemConfigList[101].m_ItemNum);
 			Assert.Equal(8, ItemConfig.Instance.ItemConfigList.Count);
 			Assert.Equal(11, WheelConfig.Instance.WheelConfigList[7].m_items.Length);

@@ -561,7 +561,7 @@ public class PhotonGame : MonoBehaviour, IPhotonPeerListener
 
 	public void Request_Useitem(int m_itemNum, int m_ifuse = 1)
 	{
-		if (m_itemNum < 0)
+		if (m_itemNum != 0)
 		{
 			Dictionary<byte, object> v_ht = new Dictionary<byte, object>();
 			v_ht.Add(7, Hero.Myhero.m_roleID);

@@ -226,6 +226,8 @@ public class UI_HappyWheel : MonoBehaviour
     {
         Hero.Myhero.m_SP += ItemConfig.Instance.ItemConfigList[index].m_SP;
         Hero.Myhero.m_itemNum += ItemConfig.Instance.ItemConfigList[index].m_item;
+        PhotonGame.Instance.Request_changeRoleSP(ItemConfig.Instance.ItemConfigList[index].m_SP);
+        PhotonGame.Instance.Request_Useitem(ItemConfig.Instance.ItemConfigList[index].m_item, Hero.Myhero.m_UsedHelp);
     }
     private void changeColor()
     {

@@ -512,6 +512,7 @@ public class UI_GamePanel : MonoBehaviour
             if (Hero.Myhero.m_SP > 0)
             {
                 Hero.Myhero.m_SP--;
+                PhotonGame.Instance.Request_changeRoleSP(-1);
                 if (PhotonGame.Instance)
                 {
                     PhotonGame.Instance.Update_TongjiTili(Hero.Myhero.m_TixingToStart, Hero.Myhero.m_CurrentStage, 1);

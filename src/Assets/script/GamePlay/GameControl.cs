@@ -30,6 +30,10 @@ public class GameControl : MonoBehaviour
     {
         CancelInvoke("SPCountDown");
         InvokeRepeating("SPCountDown", 1f, 1f);
+        if (RefreshSPHandle != null)
+        {
+            RefreshSPHandle();
+        }
     }
 
     private void SPCountDown()
@@ -65,11 +69,11 @@ public class GameControl : MonoBehaviour
         {
             if (UI_buytips_xiaomi.Instance && UI_buytips_xiaomi.Instance.m_UIroot.activeSelf)
                 UI_buytips_xiaomi.Instance.SetShow(false, false);
-            if (UI_Tilitips.Instance && UI_Tilitips.Instance.m_UIroot.activeSelf)
+            else if (UI_Tilitips.Instance && UI_Tilitips.Instance.m_UIroot.activeSelf)
                 UI_Tilitips.Instance.SetShow(false);
-            if (UI_TipsOK.Instance && UI_TipsOK.Instance.m_UIroot.activeSelf)
+            else if (UI_TipsOK.Instance && UI_TipsOK.Instance.m_UIroot.activeSelf)
                 UI_TipsOK.Instance.SetShow(false);
-            if (UI_pause.Instance)
+            else if (UI_pause.Instance)
                 UI_pause.Instance.SetShow(!UI_pause.Instance.m_IsShow);
         }
         else if (UI_MessageBox.Instance && UI_MessageBox.Instance.m_UIroot.activeSelf)
