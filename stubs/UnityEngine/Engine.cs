@@ -20,7 +20,8 @@ namespace UnityEngine
 		static List<Routine> s_routines = new List<Routine>();
 		static List<KeyValuePair<Object, double>> s_destroys = new List<KeyValuePair<Object, double>>();
 		static List<MonoBehaviour> s_toAwake;
-		static int s_templateDepth, s_frame;
+		static int s_templateDepth;
+		internal static int s_frame;
 		static string s_pendingLevel;
 		internal static HashSet<KeyCode> s_keys = new HashSet<KeyCode>(), s_nextKeys = new HashSet<KeyCode>();
 		internal static double s_now;

@@ -150,6 +150,7 @@ namespace UnityEngine
 	{
 		public float pitch = 1f, volume = 1f;
 		public bool loop;
+		public AudioClip clip;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; Console.WriteLine("[bgm] play"); }
 		public void Pause() { isPlaying = false; Console.WriteLine("[bgm] pause"); }

@@ -16,6 +16,7 @@ namespace UnityEngine
 		Task<byte[]> m_task;
 		byte[] m_bytes;
 		string m_error;
+		readonly int m_frame = Engine.s_frame;
 
 		public WWW(string url)
 		{
@@ -29,11 +30,13 @@ namespace UnityEngine
 			else m_task = s_http.GetByteArrayAsync(url);
 		}
 
-		public bool isDone { get { return m_task == null || m_task.IsCompleted; } }
+		// 像 Unity 一样, 最早在下一帧完成
+		public bool isDone { get { return Engine.s_frame > m_frame && (m_task == null || m_task.IsCompleted); } }
 		public string error
 		{
 			get
 			{
+				if (!isDone) return null;
 				if (m_task != null && m_task.IsCompleted && m_bytes == null && m_error == null)
 				{
 					if (m_task.IsCompletedSuccessfully) m_bytes = m_task.Result;
@@ -44,7 +47,8 @@ namespace UnityEngine
 		}
 		public byte[] bytes { get { return error == null && isDone ? m_bytes : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public AssetBundle assetBundle { get { return new AssetBundle(bytes); } }
+		public AssetBundle assetBundle { get { return error == null ? new AssetBundle(bytes) : null; } }
+		public void Dispose() { m_bytes = null; }
 	}
 
 	// 资源包: 文件内容即其资源; GameObject 为宿主注册的同名预制体

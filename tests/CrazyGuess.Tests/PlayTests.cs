@@ -74,6 +74,11 @@ namespace CrazyGuess.Tests
 			Game.Run(19.2f);
 			Assert.Equal("timeup", UI_GamePanel.Instance.m_dialogSprite.spriteName);
 			Assert.Equal(1, Hero.Myhero.m_SP);
+			// 超时后到下一题之前按下答案: 不判题, 不再扣体力
+			UICamera.selectedObject = UI_GamePanel.Instance.m_QuestionItemList.First(q => q.m_Correctindex > 0).gameObject;
+			Game.Key(KeyCode.Return);
+			Assert.Equal(0, UI_GamePanel.Instance.m_CurrentCorrectNum);
+			Assert.Equal(1, Hero.Myhero.m_SP);
 			Game.Until(() => Role.SP == 1);
 			Game.Run(3);
 			Assert.Equal(string.Format(StringsConfig.Instance.GetString("lbl_questionshu"), "2/10"), UI_GamePanel.Instance.m_QuestionDone.text);

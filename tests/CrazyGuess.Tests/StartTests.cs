@@ -12,7 +12,7 @@ namespace CrazyGuess.Tests
 	public class StartTests
 	{
 		// 宿主作为第二个进程启动, 像玩家那样
-		static void StartHost(string assetServer, string data)
+		static string StartHost(string assetServer, string data)
 		{
 			ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(Game.Repo, "host/bin/Debug/net10.0/host.dll"))
 			{
@@ -27,7 +27,7 @@ namespace CrazyGuess.Tests
 				host.StandardInput.WriteLine("quit");
 				string screen = host.StandardOutput.ReadToEnd();
 				Assert.True(host.WaitForExit(30000));
-				Assert.Contains("Game_Login", screen);
+				return screen;
 			}
 		}
 
@@ -46,7 +46,7 @@ namespace CrazyGuess.Tests
 			string list = Path.Combine(ad, "assetslist.csv");
 			string url = "file://" + server + "/";
 
-			StartHost(url, data);
+			Assert.Contains("Game_Login", StartHost(url, data));
 			foreach (string line in File.ReadAllLines(list))
 				Assert.True(File.Exists(Path.Combine(data, line.Split(',')[0])), line);
 
@@ -56,13 +56,19 @@ namespace CrazyGuess.Tests
 			File.WriteAllLines(list, File.ReadAllLines(list).Where(l => !l.StartsWith(dropped))
 				.Select(l => l.StartsWith(changed) ? changed + ",2" : l));
 			File.WriteAllText(Path.Combine(server, "_CrazyGuess_SELRILIA/AD/UI/UI_Exit.assetbundle"), "not fetched again\n");
-			StartHost(url, data);
+			Assert.Contains("Game_Login", StartHost(url, data));
 			Assert.Equal("UI_End v2\n", File.ReadAllText(Path.Combine(data, changed)));
 			Assert.Equal("UI_Exit\n", File.ReadAllText(Path.Combine(data, "_CrazyGuess_SELRILIA/AD/UI/UI_Exit.assetbundle")));
 
 			// 本地清单已不含它: 下次启动删除
-			StartHost(url, data);
+			Assert.Contains("Game_Login", StartHost(url, data));
 			Assert.False(File.Exists(Path.Combine(data, dropped)));
+
+			// 服务器上没有的文件: 错误不写成资源, 也不算作进度
+			File.Delete(Path.Combine(server, changed));
+			File.WriteAllLines(list, File.ReadAllLines(list).Select(l => l.StartsWith(changed) ? changed + ",3" : l));
+			Assert.DoesNotContain("Game_Login", StartHost(url, data));
+			Assert.False(File.Exists(Path.Combine(data, changed)));
 		}
 
 		[Fact]
@@ -75,6 +81,21 @@ namespace CrazyGuess.Tests
 				Assert.True(assets.m_GameAssetsList[panel] as GameObject, panel);
 			Assert.Equal("SE_1002", assets.m_SoundClips["SE_1002"].name);
 			Assert.StartsWith("index,", assets.m_GameStringsList["ItemConfig"]);
+
+			// 一组为空, 一个本地文件缺失: 进度不是 NaN, 照样加载完并进入登录
+			GameSceneToLoad load = GameSceneToLoad.Instance;
+			load.Atlas_A_List.Clear();
+			load.RelyAssetsList.Clear();
+			load.RelyAssetsList.Add("_CrazyGuess_SELRILIA/AD/Atlas/Atlas_Missing.assetbundle");
+			load.AssetsToLoad_NameList.Clear();
+			load.AssetsToLoad_NameList.Add("_CrazyGuess_SELRILIA/AD/Configs/ItemConfig.csv");
+			load.m_GameSceneName = "Game_Login";
+			Engine.Reset();
+			Game_loading loading = new GameObject("Game_loading").AddComponent<Game_loading>();
+			loading.m_BarB = new GameObject("BarB").transform;
+			loading.GetStart();
+			Assert.False(float.IsNaN(loading.m_progressB));
+			Game.Until(() => Application.loadedLevelName == "Game_Login");
 		}
 
 		[Fact]

@@ -115,7 +115,7 @@ public class UI_HappyWheel : MonoBehaviour
             m_GetBtn.SetActive(false);
             UICamera.selectedObject = m_ArrowBtn;
         }
-        else m_isShow = false;
+        else { m_isShow = false; CancelInvoke("changeColor"); }
     }
     void WheelRo()
     {

@@ -71,7 +71,7 @@ public class UI_MessageBox : MonoBehaviour
         if (UI_TixingPanel.Instance && UI_TixingPanel.Instance.m_IsShow)
         {
             Hero.Myhero.m_isReturn = true;
-            if (!UI_TixingPanel.Instance.m_IsShow)
+            if (UI_TixingPanel.Instance.m_IsShow)
                 UI_TixingPanel.Instance.SetShow(true);
         }
         if (UI_stageselect.Instance && UI_stageselect.Instance.m_IsShow)

@@ -518,6 +518,7 @@ public class UI_GamePanel : MonoBehaviour
                     PhotonGame.Instance.Update_TongjiTili(Hero.Myhero.m_TixingToStart, Hero.Myhero.m_CurrentStage, 1);
                 }
                 RefreshSP();
+                m_canpress = false;
                 Invoke("RefreshQuestion", 1.0f);
             }
             else

@@ -37,7 +37,7 @@ public class Game_loading : MonoBehaviour {
 
 		m_Maxmax = GameSceneToLoad.Instance.Atlas_A_List.Count + GameSceneToLoad.Instance.RelyAssetsList.Count + GameSceneToLoad.Instance.AssetsToLoad_NameList.Count;
 
-		m_progressB = m_curlocalProgress * 1.0f / m_localProgressMax;
+		m_progressB = m_curlocalProgress * 1.0f / Math.Max(m_localProgressMax, 1);
 		SetProgressBar_B (m_progressB);
 		LoadControl.Instance.SetProgressBar_A (m_Curcur * 1.0f / m_Maxmax * 0.6f + 0.4f, 1);
 		Load_LocalAssets0 (m_tempPath);
@@ -47,11 +47,20 @@ public class Game_loading : MonoBehaviour {
 		for(int i=0; i<GameSceneToLoad.Instance.Atlas_A_List.Count; i++){
 			StartCoroutine (LoadLocalAssets(m_path, GameSceneToLoad.Instance.Atlas_A_List[i]));
 		}
+		//空组直接进入下一组
+		if (GameSceneToLoad.Instance.Atlas_A_List.Count == 0) {
+			m_localProgressMax = GameSceneToLoad.Instance.RelyAssetsList.Count;
+			Load_LocalAssets1 (m_path);
+		}
 	}
 
 	void Load_LocalAssets1(string m_path){
 		for(int i=0; i<GameSceneToLoad.Instance.RelyAssetsList.Count; i++){
 			StartCoroutine (LoadLocalAssets(m_path, GameSceneToLoad.Instance.RelyAssetsList[i], 1));
+		}
+		if (GameSceneToLoad.Instance.RelyAssetsList.Count == 0) {
+			m_localProgressMax = GameSceneToLoad.Instance.AssetsToLoad_NameList.Count;
+			Load_LocalAssets2 (m_path);
 		}
 	}
 
@@ -59,12 +68,14 @@ public class Game_loading : MonoBehaviour {
 		for(int i=0; i<GameSceneToLoad.Instance.AssetsToLoad_NameList.Count; i++){
 			StartCoroutine (LoadLocalAssets(m_path, GameSceneToLoad.Instance.AssetsToLoad_NameList[i], 2));
 		}
+		if (GameSceneToLoad.Instance.AssetsToLoad_NameList.Count == 0) {
+			Application.LoadLevel(GameSceneToLoad.Instance.m_GameSceneName);
+		}
 	}
 
 	IEnumerator LoadLocalAssets(string m_path, string m_name, int m_finalCheck = 0){
 		WWW www = new WWW (m_path + m_name);
-		if (www.error == null) {
-			yield return www;
+		yield return www;
 			if(www.isDone){
 
 				string m_key = string.Empty;
@@ -77,7 +88,8 @@ public class Game_loading : MonoBehaviour {
 					}					
 				}
 
-				if (!string.IsNullOrEmpty (m_key)) {
+				//读取失败的文件跳过, 照样计入进度
+				if (www.error == null && !string.IsNullOrEmpty (m_key)) {
 
 					if(m_key.Contains("Config")){
 						TextAsset m_text = www.assetBundle.Load(m_key, typeof(TextAsset)) as TextAsset;
@@ -88,6 +100,7 @@ public class Game_loading : MonoBehaviour {
 						}
 
 						www.assetBundle.Unload(false);
+						www.Dispose();
 					}else if(m_key.Contains("SE_")){
 						AudioClip m_audio = www.assetBundle.Load(m_key, typeof(AudioClip)) as AudioClip;
 						if(!GameAssetsClass.Instance.m_SoundClips.ContainsKey(m_key)){
@@ -130,6 +143,9 @@ public class Game_loading : MonoBehaviour {
 						www.assetBundle.Load(m_key);
 						
 						GameSceneToLoad.Instance.wwwAssetBundleList.Add(m_key,www);
+					}else{
+						www.assetBundle.Unload(false);
+						www.Dispose();
 					}
 				}
 
@@ -144,14 +160,14 @@ public class Game_loading : MonoBehaviour {
 					if(m_finalCheck == 0){
 						m_curlocalProgress = 0;
 						m_localProgressMax = GameSceneToLoad.Instance.RelyAssetsList.Count;
-						m_progressB = m_curlocalProgress * 1.0f / m_localProgressMax;
+						m_progressB = m_curlocalProgress * 1.0f / Math.Max(m_localProgressMax, 1);
 						SetProgressBar_B (m_progressB);
 						LoadControl.Instance.SetProgressBar_A (m_Curcur * 1.0f / m_Maxmax * 0.6f + 0.4f, 1);
 						Load_LocalAssets1 (m_path);
 					}else if(m_finalCheck == 1){
 						m_curlocalProgress = 0;
 						m_localProgressMax = GameSceneToLoad.Instance.AssetsToLoad_NameList.Count;
-						m_progressB = m_curlocalProgress * 1.0f / m_localProgressMax;
+						m_progressB = m_curlocalProgress * 1.0f / Math.Max(m_localProgressMax, 1);
 						SetProgressBar_B (m_progressB);
 						LoadControl.Instance.SetProgressBar_A (m_Curcur * 1.0f / m_Maxmax * 0.6f + 0.4f, 1);
 						Load_LocalAssets2 (m_path);
@@ -160,7 +176,6 @@ public class Game_loading : MonoBehaviour {
 					}
 				}
 			}
-		}
 	}
 
 	public void SetProgressBar_B(float m_pro){

@@ -24,7 +24,7 @@ public class StringsConfig : CSVHelper
                 string[] valus = rows[j].Split(',');
                 if (!string.IsNullOrEmpty(valus[0]) && !string.IsNullOrEmpty(valus[1]))
                 {
-                    NormalStrings.Add(valus[0], valus[1]);
+                    NormalStrings.Add(valus[0], valus[1].TrimEnd('\r'));
                 }
                 else
                 {

@@ -131,7 +131,8 @@ public class GameSounds : MonoBehaviour {
                 if (m_loop)
                 {
                     source.loop = true;
-                    source.PlayOneShot(m_Sound, volume);
+                    source.clip = m_Sound;
+                    source.Play();
                 }
                 else
                 {
@@ -153,6 +154,7 @@ public class GameSounds : MonoBehaviour {
         }
         AudioSource BGMAudio = mCamera.GetComponent<AudioSource>();
         BGMAudio.volume = vol;
+        m_BGM_Volume = vol;
         PlayerPrefs.SetFloat("m_BGM_Volum", vol);//保存音量大小
     }
     public void PauseBGM(bool b_Pause = true)

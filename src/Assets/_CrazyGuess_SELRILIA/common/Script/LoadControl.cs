@@ -94,9 +94,9 @@ public class LoadControl : MonoBehaviour
     {
         m_completeDownload_assetlist = false;
         WWW www = new WWW(m_csvPath);
+        yield return www;
         if (www.error == null)
         {
-            yield return www;
             if (www.isDone)
             {
                 m_NetConfigAssetsList.Clear();
@@ -198,9 +198,9 @@ public class LoadControl : MonoBehaviour
     {
         m_completeDownload_version = false;
         WWW www = new WWW(m_csvPath);
+        yield return www;
         if (www.error == null)
         {
-            yield return www;
             if (www.isDone)
             {
                 m_NetVersionStr = www.text.TrimEnd('\n').TrimEnd('\r');
@@ -234,9 +234,9 @@ public class LoadControl : MonoBehaviour
     {
         m_completeDownload_sceneneedasset = false;
         WWW www = new WWW(m_csvPath);
+        yield return www;
         if (www.error == null)
         {
-            yield return www;
             if (www.isDone)
             {
                 m_NetSceneNeedStr = www.text.TrimEnd('\n').TrimEnd('\r');
@@ -299,9 +299,9 @@ public class LoadControl : MonoBehaviour
     {
         m_completeDownload_directorylist = false;
         WWW www = new WWW(m_csvPath);
+        yield return www;
         if (www.error == null)
         {
-            yield return www;
             if (www.isDone)
             {
                 m_NetDirectoryList.Clear();
@@ -358,9 +358,9 @@ public class LoadControl : MonoBehaviour
     IEnumerator LoadNetAssets(string m_ip, string m_path)
     {
         WWW www = new WWW(m_ip + m_path);
+        yield return www;
         if (www.error == null)
         {
-            yield return www;
             if (www.isDone)
             {
                 CreateModelFile(m_ApkPersistDataPath, m_path, www.bytes);

@@ -60,7 +60,7 @@ public class EnjoyConfig : CSVHelper
 				item.m_Correct = m_str[2];
 				item.m_Wrong1 = m_str[3];
 				item.m_Wrong2 = m_str[4];
-				item.m_Wrong3 = m_str[5];
+				item.m_Wrong3 = m_str[5].TrimEnd('\r');
 				
 				EnjoyConfigList.Add(item.m_ID, item);
 			}
@@ -134,7 +134,7 @@ public class GameConfig : CSVHelper
 				item.m_Correct = m_str[2];
 				item.m_Wrong1 = m_str[3];
 				item.m_Wrong2 = m_str[4];
-				item.m_Wrong3 = m_str[5];
+				item.m_Wrong3 = m_str[5].TrimEnd('\r');
 				
 				GameConfigList.Add(item.m_ID, item);
 			}

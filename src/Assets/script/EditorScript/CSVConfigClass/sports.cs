@@ -60,7 +60,7 @@ public class SportsConfig : CSVHelper
 				item.m_Correct = m_str[2];
 				item.m_Wrong1 = m_str[3];
 				item.m_Wrong2 = m_str[4];
-				item.m_Wrong3 = m_str[5];
+				item.m_Wrong3 = m_str[5].TrimEnd('\r');
 				
 				SportsConfigList.Add(item.m_ID, item);
 			}
