@@ -716,7 +716,7 @@ public class PhotonGame : MonoBehaviour, IPhotonPeerListener
 			case (byte) CGOpCode.opc_Login:
 				if (operationResponse.ReturnCode == 0)
 				{
-					Hero.Myhero.m_roleID = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[7];
+					Hero.Myhero.m_roleID = (int) operationResponse.Parameters[7];
 					Hero.Myhero.m_haveConnected = true;
 				}
 				else if (operationResponse.ReturnCode == 2)
@@ -737,11 +737,11 @@ public class PhotonGame : MonoBehaviour, IPhotonPeerListener
 						UI_loadingicon.Instance.SetShow(false);
 					}
 
-					int itemid = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[14];
+					int itemid = (int) operationResponse.Parameters[14];
 
 					if (itemid > 0)
 					{
-						int itemNum = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[15];
+						int itemNum = (int) operationResponse.Parameters[15];
 
 						Hero.Myhero.RefreshItem(itemid, itemNum, false);
 					}
@@ -776,11 +776,11 @@ public class PhotonGame : MonoBehaviour, IPhotonPeerListener
 					{
 						UI_loadingicon.Instance.SetShow(false);
 					}
-					var itemid = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[14];
+					var itemid = (int) operationResponse.Parameters[14];
 
 					if (itemid > 0)
 					{
-						int itemNum = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[15];
+						int itemNum = (int) operationResponse.Parameters[15];
 						Hero.Myhero.RefreshItem(itemid, itemNum, false);
 					}
 				}
@@ -791,9 +791,9 @@ public class PhotonGame : MonoBehaviour, IPhotonPeerListener
 			case (byte) CGOpCode.opc_getRoleSP:
 				if (operationResponse.ReturnCode == 0)
 				{
-					long.TryParse(((Dictionary<byte, object>) operationResponse.Parameters)[21].ToString(),
+					long.TryParse(operationResponse.Parameters[21].ToString(),
 						out Hero.Myhero.m_OnLineTime);
-					long.TryParse(((Dictionary<byte, object>) operationResponse.Parameters)[22].ToString(),
+					long.TryParse(operationResponse.Parameters[22].ToString(),
 						out Hero.Myhero.m_OffLineTime);
 					Hero.Myhero.GetSP();
 					Hero.Myhero.m_GettedSP = true;
@@ -804,16 +804,16 @@ public class PhotonGame : MonoBehaviour, IPhotonPeerListener
 			case (byte) CGOpCode.opc_ReadMyRoleData0:
 				if (operationResponse.ReturnCode == 0)
 				{
-					Hero.Myhero.m_SP = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[23];
-					Hero.Myhero.m_SPCD = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[27];
+					Hero.Myhero.m_SP = (int) operationResponse.Parameters[23];
+					Hero.Myhero.m_SPCD = (int) operationResponse.Parameters[27];
 					if (Hero.Myhero.m_SP < 100 && Hero.Myhero.m_SPCD == 0)
 					{
 						Hero.Myhero.m_SPCD = 300;
 					}
-					Hero.Myhero.m_itemNum = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[15];
-					Hero.Myhero.m_UsedHelp = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[29];
-					Hero.Myhero.m_HaveReminded = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[30];
-					Hero.Myhero.m_FirstWheel = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[31];
+					Hero.Myhero.m_itemNum = (int) operationResponse.Parameters[15];
+					Hero.Myhero.m_UsedHelp = (int) operationResponse.Parameters[29];
+					Hero.Myhero.m_HaveReminded = (int) operationResponse.Parameters[30];
+					Hero.Myhero.m_FirstWheel = (int) operationResponse.Parameters[31];
 					Hero.Myhero.m_GettedRoledata0 = true;
 				}
 				break;
@@ -823,88 +823,88 @@ public class PhotonGame : MonoBehaviour, IPhotonPeerListener
 				{
 					Hero.Myhero.m_CorrectNumberList.Clear();
 					Dictionary<int, int> dic1 = new Dictionary<int, int>();
-					dic1.Add(0, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[0]);
-					dic1.Add(1, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[1]);
-					dic1.Add(2, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[2]);
-					dic1.Add(3, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[3]);
-					dic1.Add(4, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[4]);
-					dic1.Add(5, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[5]);
-					dic1.Add(6, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[6]);
-					dic1.Add(7, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[7]);
-					dic1.Add(8, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[8]);
-					dic1.Add(9, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[9]);
+					dic1.Add(0, (int) operationResponse.Parameters[0]);
+					dic1.Add(1, (int) operationResponse.Parameters[1]);
+					dic1.Add(2, (int) operationResponse.Parameters[2]);
+					dic1.Add(3, (int) operationResponse.Parameters[3]);
+					dic1.Add(4, (int) operationResponse.Parameters[4]);
+					dic1.Add(5, (int) operationResponse.Parameters[5]);
+					dic1.Add(6, (int) operationResponse.Parameters[6]);
+					dic1.Add(7, (int) operationResponse.Parameters[7]);
+					dic1.Add(8, (int) operationResponse.Parameters[8]);
+					dic1.Add(9, (int) operationResponse.Parameters[9]);
 					Hero.Myhero.m_CorrectNumberList.Add(0, dic1);
 					Dictionary<int, int> dic2 = new Dictionary<int, int>();
-					dic2.Add(0, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[10]);
-					dic2.Add(1, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[11]);
-					dic2.Add(2, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[12]);
-					dic2.Add(3, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[13]);
-					dic2.Add(4, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[14]);
-					dic2.Add(5, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[15]);
-					dic2.Add(6, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[16]);
-					dic2.Add(7, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[17]);
-					dic2.Add(8, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[18]);
-					dic2.Add(9, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[19]);
+					dic2.Add(0, (int) operationResponse.Parameters[10]);
+					dic2.Add(1, (int) operationResponse.Parameters[11]);
+					dic2.Add(2, (int) operationResponse.Parameters[12]);
+					dic2.Add(3, (int) operationResponse.Parameters[13]);
+					dic2.Add(4, (int) operationResponse.Parameters[14]);
+					dic2.Add(5, (int) operationResponse.Parameters[15]);
+					dic2.Add(6, (int) operationResponse.Parameters[16]);
+					dic2.Add(7, (int) operationResponse.Parameters[17]);
+					dic2.Add(8, (int) operationResponse.Parameters[18]);
+					dic2.Add(9, (int) operationResponse.Parameters[19]);
 					Hero.Myhero.m_CorrectNumberList.Add(1, dic2);
 					Dictionary<int, int> dic3 = new Dictionary<int, int>();
-					dic3.Add(0, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[20]);
-					dic3.Add(1, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[21]);
-					dic3.Add(2, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[22]);
-					dic3.Add(3, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[23]);
-					dic3.Add(4, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[24]);
-					dic3.Add(5, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[25]);
-					dic3.Add(6, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[26]);
-					dic3.Add(7, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[27]);
-					dic3.Add(8, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[28]);
-					dic3.Add(9, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[29]);
+					dic3.Add(0, (int) operationResponse.Parameters[20]);
+					dic3.Add(1, (int) operationResponse.Parameters[21]);
+					dic3.Add(2, (int) operationResponse.Parameters[22]);
+					dic3.Add(3, (int) operationResponse.Parameters[23]);
+					dic3.Add(4, (int) operationResponse.Parameters[24]);
+					dic3.Add(5, (int) operationResponse.Parameters[25]);
+					dic3.Add(6, (int) operationResponse.Parameters[26]);
+					dic3.Add(7, (int) operationResponse.Parameters[27]);
+					dic3.Add(8, (int) operationResponse.Parameters[28]);
+					dic3.Add(9, (int) operationResponse.Parameters[29]);
 					Hero.Myhero.m_CorrectNumberList.Add(2, dic3);
 					Dictionary<int, int> dic4 = new Dictionary<int, int>();
-					dic4.Add(0, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[30]);
-					dic4.Add(1, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[31]);
-					dic4.Add(2, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[32]);
-					dic4.Add(3, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[33]);
-					dic4.Add(4, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[34]);
-					dic4.Add(5, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[35]);
-					dic4.Add(6, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[36]);
-					dic4.Add(7, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[37]);
-					dic4.Add(8, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[38]);
-					dic4.Add(9, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[39]);
+					dic4.Add(0, (int) operationResponse.Parameters[30]);
+					dic4.Add(1, (int) operationResponse.Parameters[31]);
+					dic4.Add(2, (int) operationResponse.Parameters[32]);
+					dic4.Add(3, (int) operationResponse.Parameters[33]);
+					dic4.Add(4, (int) operationResponse.Parameters[34]);
+					dic4.Add(5, (int) operationResponse.Parameters[35]);
+					dic4.Add(6, (int) operationResponse.Parameters[36]);
+					dic4.Add(7, (int) operationResponse.Parameters[37]);
+					dic4.Add(8, (int) operationResponse.Parameters[38]);
+					dic4.Add(9, (int) operationResponse.Parameters[39]);
 					Hero.Myhero.m_CorrectNumberList.Add(3, dic4);
 					Dictionary<int, int> dic5 = new Dictionary<int, int>();
-					dic5.Add(0, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[40]);
-					dic5.Add(1, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[41]);
-					dic5.Add(2, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[42]);
-					dic5.Add(3, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[43]);
-					dic5.Add(4, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[44]);
-					dic5.Add(5, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[45]);
-					dic5.Add(6, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[46]);
-					dic5.Add(7, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[47]);
-					dic5.Add(8, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[48]);
-					dic5.Add(9, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[49]);
+					dic5.Add(0, (int) operationResponse.Parameters[40]);
+					dic5.Add(1, (int) operationResponse.Parameters[41]);
+					dic5.Add(2, (int) operationResponse.Parameters[42]);
+					dic5.Add(3, (int) operationResponse.Parameters[43]);
+					dic5.Add(4, (int) operationResponse.Parameters[44]);
+					dic5.Add(5, (int) operationResponse.Parameters[45]);
+					dic5.Add(6, (int) operationResponse.Parameters[46]);
+					dic5.Add(7, (int) operationResponse.Parameters[47]);
+					dic5.Add(8, (int) operationResponse.Parameters[48]);
+					dic5.Add(9, (int) operationResponse.Parameters[49]);
 					Hero.Myhero.m_CorrectNumberList.Add(4, dic5);
 					Dictionary<int, int> dic6 = new Dictionary<int, int>();
-					dic6.Add(0, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[60]);
-					dic6.Add(1, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[61]);
-					dic6.Add(2, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[62]);
-					dic6.Add(3, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[63]);
-					dic6.Add(4, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[64]);
-					dic6.Add(5, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[65]);
-					dic6.Add(6, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[66]);
-					dic6.Add(7, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[67]);
-					dic6.Add(8, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[68]);
-					dic6.Add(9, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[69]);
+					dic6.Add(0, (int) operationResponse.Parameters[60]);
+					dic6.Add(1, (int) operationResponse.Parameters[61]);
+					dic6.Add(2, (int) operationResponse.Parameters[62]);
+					dic6.Add(3, (int) operationResponse.Parameters[63]);
+					dic6.Add(4, (int) operationResponse.Parameters[64]);
+					dic6.Add(5, (int) operationResponse.Parameters[65]);
+					dic6.Add(6, (int) operationResponse.Parameters[66]);
+					dic6.Add(7, (int) operationResponse.Parameters[67]);
+					dic6.Add(8, (int) operationResponse.Parameters[68]);
+					dic6.Add(9, (int) operationResponse.Parameters[69]);
 					Hero.Myhero.m_CorrectNumberList.Add(5, dic6);
 					Dictionary<int, int> dic7 = new Dictionary<int, int>();
-					dic7.Add(0, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[50]);
-					dic7.Add(1, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[51]);
-					dic7.Add(2, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[52]);
-					dic7.Add(3, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[53]);
-					dic7.Add(4, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[54]);
-					dic7.Add(5, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[55]);
-					dic7.Add(6, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[56]);
-					dic7.Add(7, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[57]);
-					dic7.Add(8, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[58]);
-					dic7.Add(9, (int) ((Dictionary<byte, object>) operationResponse.Parameters)[59]);
+					dic7.Add(0, (int) operationResponse.Parameters[50]);
+					dic7.Add(1, (int) operationResponse.Parameters[51]);
+					dic7.Add(2, (int) operationResponse.Parameters[52]);
+					dic7.Add(3, (int) operationResponse.Parameters[53]);
+					dic7.Add(4, (int) operationResponse.Parameters[54]);
+					dic7.Add(5, (int) operationResponse.Parameters[55]);
+					dic7.Add(6, (int) operationResponse.Parameters[56]);
+					dic7.Add(7, (int) operationResponse.Parameters[57]);
+					dic7.Add(8, (int) operationResponse.Parameters[58]);
+					dic7.Add(9, (int) operationResponse.Parameters[59]);
 					Hero.Myhero.m_CorrectNumberList.Add(6, dic7);
 
 					for (int i = 0; i < Hero.Myhero.m_CorrectNumberList.Count; i++)
@@ -925,13 +925,13 @@ public class PhotonGame : MonoBehaviour, IPhotonPeerListener
 						}
 					}
 
-					Hero.Myhero.m_TixingUnlock.Add((int) ((Dictionary<byte, object>) operationResponse.Parameters)[70]);
-					Hero.Myhero.m_TixingUnlock.Add((int) ((Dictionary<byte, object>) operationResponse.Parameters)[71]);
-					Hero.Myhero.m_TixingUnlock.Add((int) ((Dictionary<byte, object>) operationResponse.Parameters)[72]);
-					Hero.Myhero.m_TixingUnlock.Add((int) ((Dictionary<byte, object>) operationResponse.Parameters)[73]);
-					Hero.Myhero.m_TixingUnlock.Add((int) ((Dictionary<byte, object>) operationResponse.Parameters)[74]);
-					Hero.Myhero.m_TixingUnlock.Add((int) ((Dictionary<byte, object>) operationResponse.Parameters)[75]);
-					Hero.Myhero.m_TixingUnlock.Add((int) ((Dictionary<byte, object>) operationResponse.Parameters)[76]);
+					Hero.Myhero.m_TixingUnlock.Add((int) operationResponse.Parameters[70]);
+					Hero.Myhero.m_TixingUnlock.Add((int) operationResponse.Parameters[71]);
+					Hero.Myhero.m_TixingUnlock.Add((int) operationResponse.Parameters[72]);
+					Hero.Myhero.m_TixingUnlock.Add((int) operationResponse.Parameters[73]);
+					Hero.Myhero.m_TixingUnlock.Add((int) operationResponse.Parameters[74]);
+					Hero.Myhero.m_TixingUnlock.Add((int) operationResponse.Parameters[75]);
+					Hero.Myhero.m_TixingUnlock.Add((int) operationResponse.Parameters[76]);
 
 					for (int i = 0; i < Hero.Myhero.m_TixingUnlock.Count; i++)
 					{
@@ -951,7 +951,7 @@ public class PhotonGame : MonoBehaviour, IPhotonPeerListener
 			case (byte) CGOpCode.opc_ChangeRoleSP:
 				if (operationResponse.ReturnCode == 0)
 				{
-					Hero.Myhero.m_SP = (int) ((Dictionary<byte, object>) operationResponse.Parameters)[77];
+					Hero.Myhero.m_SP = (int) operationResponse.Parameters[77];
 				}
 				break;
 		}
