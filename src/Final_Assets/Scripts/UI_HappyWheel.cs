@@ -69,7 +69,7 @@ public class UI_HappyWheel : MonoBehaviour
         {
             m_Ro = false;
             CancelInvoke("WheelRo");
-            InvokeRepeating("WheelStop", 0.001f, m_reductionTime / (float)m_MaxSpeed);
+            InvokeRepeating("WheelStop", 0.001f, m_reductionTime / m_MaxSpeed);
         }
         else
         {
@@ -78,7 +78,7 @@ public class UI_HappyWheel : MonoBehaviour
             getItemIndex();
             CancelInvoke("WheelStop");
             GameSounds.Instance.PlaySound("SE_1044");
-            InvokeRepeating("WheelRo", 0.001f, m_accelerateTime / (float)m_MaxSpeed);
+            InvokeRepeating("WheelRo", 0.001f, m_accelerateTime / m_MaxSpeed);
             Invoke("StartWheel", m_beginstoptime);
             UICamera.selectedObject = null;
         }
@@ -86,9 +86,7 @@ public class UI_HappyWheel : MonoBehaviour
     private void getItemIndex()
     {
         m_range = Random.Range(1, 100);
-        int _TixingToStart = Hero.Myhero.m_TixingToStart;
-        int _CurrentStage = Hero.Myhero.m_CurrentStage;
-        string temp = WheelConfig.Instance.WheelConfigList[_TixingToStart + 1].m_items[_CurrentStage + 1];
+        string temp = WheelConfig.Instance.WheelConfigList[Hero.Myhero.m_TixingToStart + 1].m_items[Hero.Myhero.m_CurrentStage + 1];
         string[] arr = temp.Split('|');
 
 
@@ -133,7 +131,7 @@ public class UI_HappyWheel : MonoBehaviour
             m_CheckStop = true;
             CancelInvoke("WheelStop");
            
-            InvokeRepeating("RoToSelected", 0.001f, m_accelerateTime / (float)m_MaxSpeed);
+            InvokeRepeating("RoToSelected", 0.001f, m_accelerateTime / m_MaxSpeed);
         }
     }
     private void RoToSelected()

@@ -112,7 +112,7 @@ public class GameSounds : MonoBehaviour {
                     }
                     if (mCamera != null)
                     {
-                        mListener = mCamera.gameObject.AddComponent<AudioListener>() as AudioListener;
+                        mListener = mCamera.gameObject.AddComponent<AudioListener>();
                     }
                 }
             }
@@ -123,7 +123,7 @@ public class GameSounds : MonoBehaviour {
 
                 if (source == null)
                 {
-                    source = mListener.gameObject.AddComponent<AudioSource>() as AudioSource;
+                    source = mListener.gameObject.AddComponent<AudioSource>();
                 }
 
                 source.pitch = pitch;
@@ -184,13 +184,11 @@ public class GameSounds : MonoBehaviour {
     }
     public string GetRandSound(bool m_isMan,bool m_isCorrect)
     {
-        string sound = string.Empty;
-
         int SoundId = 0;
 
         if (m_isMan)
         {
-            int rand = UnityEngine.Random.Range(0, 20);
+            int rand = UnityEngine.Random.Range(0, m_MaxMaleSoundID);
             if (m_isCorrect)
             {
                 SoundId += 21000 + rand;
@@ -204,7 +202,7 @@ public class GameSounds : MonoBehaviour {
         }
         else
         {
-            int rand = UnityEngine.Random.Range(0, 20);
+            int rand = UnityEngine.Random.Range(0, m_MaxFemaleSoundID);
             if (m_isCorrect)
             {
                 SoundId += 31000 + rand;
@@ -216,8 +214,7 @@ public class GameSounds : MonoBehaviour {
                 //32 000 ~ 32 019 女生说No
             }
         }
-        sound += "SE_" + SoundId;
-        return sound;
+        return "SE_" + SoundId;
     }
 
     void Update()

@@ -652,8 +652,7 @@ public class LoadControl : MonoBehaviour
 
     public void SetProgressBar_A(float m_pro, int m_type)
     {
-        int m_num = 0;
-        m_num = (int)(m_pro * 100);
+        int m_num = (int)(m_pro * 100);
         if (m_type > 0)
         {
             m_labelA.text = "资源加载中  请稍候..." + m_num + "%";
