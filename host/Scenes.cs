@@ -232,9 +232,9 @@ public static class Scenes
             stage.m_sprite = Sprite(stage.gameObject, "Circle", "circle_1");
             stage.m_label = Label(stage.gameObject, "Count");
             stage.m_lockGameobject = Sprite(stage.gameObject, "Lock", "lock").gameObject;
-            stage.m_GameStartList = new UISprite[3];
+            stage.m_GameStarList = new UISprite[3];
             for (int j = 0; j < 3; j++)
-                stage.m_GameStartList[j] = Sprite(stage.gameObject, "Star" + (j + 1), "star");
+                stage.m_GameStarList[j] = Sprite(stage.gameObject, "Star" + (j + 1), "star");
             p.m_StageItemList[i] = stage;
         }
         On<Btn_returnTixing>(Button(root, "Back", null, "返回"), "OnClick");
@@ -257,7 +257,7 @@ public static class Scenes
             p.m_BuyItemList[i] = BuyItem(root, "TiliBuy_" + i);
         Btn_tiliEnter enter = On<Btn_tiliEnter>(Child(root, "Try"), "OnClick");
         enter.m_background = Sprite(enter.gameObject, "button");
-        // 文字由 UI_Tilitips.SetDates 每次写入 (继续挑战 / 返回选关)
+        // 文字由 UI_Tilitips.SetData 每次写入 (继续挑战 / 返回选关)
         enter.m_label = p.m_Btnlabel = Label(enter.gameObject, "Label");
         enter.m_collider = enter.gameObject.AddComponent<BoxCollider>();
         p.m_tilienter = enter;

@@ -38,8 +38,8 @@ namespace CrazyGuess.Tests
 			Game.Run(0.5f);
 			StageItem[] stages = UI_stageselect.Instance.m_StageItemList;
 			Assert.Equal(new[] { "8/10", "6/10", "0/10" }, stages.Take(3).Select(s => s.m_label.text));
-			Assert.Equal(new[] { true, true, false }, stages[0].m_GameStartList.Select(s => s.enabled));
-			Assert.Equal(new[] { true, false, false }, stages[1].m_GameStartList.Select(s => s.enabled));
+			Assert.Equal(new[] { true, true, false }, stages[0].m_GameStarList.Select(s => s.enabled));
+			Assert.Equal(new[] { true, false, false }, stages[1].m_GameStarList.Select(s => s.enabled));
 			Assert.True(stages[2].m_lockGameobject.activeSelf);
 			Game.Press("C");
 			Game.Run(1);

@@ -57,7 +57,7 @@ namespace CrazyGuess.Tests
 			Assert.Equal(9, Hero.Myhero.m_CorrectNumberList[0][0]);
 			Game.Run(4);
 			Assert.Equal("9/10", UI_stageselect.Instance.m_StageItemList[0].m_label.text);
-			Assert.Equal(new[] { true, true, false }, UI_stageselect.Instance.m_StageItemList[0].m_GameStartList.Select(s => s.enabled));
+			Assert.Equal(new[] { true, true, false }, UI_stageselect.Instance.m_StageItemList[0].m_GameStarList.Select(s => s.enabled));
 			Assert.True(UI_stageselect.Instance.m_StageItemList[1].m_lockGameobject.activeSelf);
 			Game.Until(() => Role.Best[0] == 9);
 			Assert.Equal(renshu + 1, Game.Server.TongjiRenshu);
@@ -162,7 +162,7 @@ namespace CrazyGuess.Tests
 				Assert.Equal(10, Hero.Myhero.m_CorrectNumberList[0][0]);
 				Assert.Equal(0, Hero.Myhero.m_CorrectNumberList[0][1]);
 				Game.Until(() => UI_HappyWheel.Instance.m_isShow, 10);
-				Assert.True(UI_stageselect.Instance.m_StageItemList[0].m_GameStartList.All(s => s.enabled));
+				Assert.True(UI_stageselect.Instance.m_StageItemList[0].m_GameStarList.All(s => s.enabled));
 				Game.Run(1.5f);
 				Assert.False(UI_stageselect.Instance.m_StageItemList[1].m_lockGameobject.activeSelf);
 				int sp = Hero.Myhero.m_SP, items = Hero.Myhero.m_itemNum;

@@ -142,7 +142,7 @@ public class Hero
 	{
 		if (PhotonGame.Instance)
 		{
-			PhotonGame.Instance.Request_SaveRoledate();
+			PhotonGame.Instance.Request_SaveRoledata();
 			PhotonGame.Instance.RefreshOfflineTime();
 		}
 	}

@@ -591,7 +591,7 @@ public class PhotonGame : MonoBehaviour, IPhotonPeerListener
 		this.peer.OpCustom((byte) CGOpCode.opc_UnlockTixing, v_ht, true);
 	}
 
-	public void Request_SaveRoledate()
+	public void Request_SaveRoledata()
 	{
 		Dictionary<byte, object> v_ht = new Dictionary<byte, object>();
 		v_ht.Add(83, Hero.Myhero.m_roleID);

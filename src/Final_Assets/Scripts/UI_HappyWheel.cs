@@ -197,8 +197,8 @@ public class UI_HappyWheel : MonoBehaviour
         else
         {
             UICamera.selectedObject = Hero.Myhero.m_lastBtn;
-            UI_stageselect.Instance.RefreshSPdate();
-            UI_stageselect.Instance.SetDates(Hero.Myhero.m_TixingToStart);
+            UI_stageselect.Instance.RefreshSPdata();
+            UI_stageselect.Instance.SetData(Hero.Myhero.m_TixingToStart);
         }
         SetShow(false);
         UI_stageselect.Instance.m_canEscapeReturn = true;

@@ -28,7 +28,7 @@ public class UI_buytips_xiaomi : MonoBehaviour
             if (!m_UIroot.activeSelf)
                 Hero.Myhero.m_lastBtn = UICamera.selectedObject;
             m_UIroot.SetActive(true);
-            SetDates(m_isItem);
+            SetData(m_isItem);
             UICamera.selectedObject = m_BuyItemList[0].gameObject;
         }
         else
@@ -39,7 +39,7 @@ public class UI_buytips_xiaomi : MonoBehaviour
         }
     }
 
-    private void SetDates(bool m_isItem)
+    private void SetData(bool m_isItem)
     {
         string m_type = m_isItem ? "item" : "sp";
         m_Titlelabel.text = StringsConfig.Instance.GetString("lbl_buytips_" + m_type);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class C_tempItem
+public class QuestionsConfigItem
 {
     public int m_ID;
     public string m_Question;

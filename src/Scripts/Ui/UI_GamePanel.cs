@@ -13,7 +13,7 @@ public class UI_GamePanel : MonoBehaviour
     }
     public static UI_GamePanel Instance;
     public List<int> m_QuestionListNum = new List<int>();
-    public Dictionary<int, C_tempItem> TempConfigList = new Dictionary<int, C_tempItem>();
+    public Dictionary<int, QuestionsConfigItem> TempConfigList = new Dictionary<int, QuestionsConfigItem>();
     public List<SoundList> m_SoundList;
     public GameObject m_UIroot;
     public UILabel m_Questions;
@@ -207,8 +207,8 @@ public class UI_GamePanel : MonoBehaviour
 
                 if (m_QuestionListNum.Count % 3 == 0)
                 {
-                    int m_wrongRand = Random.Range(0, m_SoundList[Hero.Myhero.m_TixingToStart].m_right.Count);
-                    GameSounds.Instance.PlaySound("SE_" + m_SoundList[Hero.Myhero.m_TixingToStart].m_right[m_wrongRand]);
+                    int m_rightRand = Random.Range(0, m_SoundList[Hero.Myhero.m_TixingToStart].m_right.Count);
+                    GameSounds.Instance.PlaySound("SE_" + m_SoundList[Hero.Myhero.m_TixingToStart].m_right[m_rightRand]);
                 }
             }
             else
@@ -233,8 +233,8 @@ public class UI_GamePanel : MonoBehaviour
                 GameSounds.Instance.PlaySound("SE_1018");
                 if (m_QuestionListNum.Count % 3 == 0)
                 {
-                    int m_wrongRand = Random.Range(0, m_SoundList[Hero.Myhero.m_TixingToStart].m_right.Count);
-                    GameSounds.Instance.PlaySound("SE_" + m_SoundList[Hero.Myhero.m_TixingToStart].m_right[m_wrongRand]);
+                    int m_rightRand = Random.Range(0, m_SoundList[Hero.Myhero.m_TixingToStart].m_right.Count);
+                    GameSounds.Instance.PlaySound("SE_" + m_SoundList[Hero.Myhero.m_TixingToStart].m_right[m_rightRand]);
                 }
             }
             else
@@ -258,9 +258,9 @@ public class UI_GamePanel : MonoBehaviour
     public void SetTixing(int m_tixing)
     {
         m_PersonSprite.spriteName = "NPC_" + m_tixing;
-        Vector3 m_dskf = m_PersonSprite.transform.localScale;
+        Vector3 m_scale = m_PersonSprite.transform.localScale;
         m_PersonSprite.MakePixelPerfect();
-        m_PersonSprite.transform.localScale = m_dskf;
+        m_PersonSprite.transform.localScale = m_scale;
         m_PersonName.spriteName = ("person_name_" + m_tixing);
         m_QuestionListNum.Clear();
         TempConfigList.Clear();
@@ -270,7 +270,7 @@ public class UI_GamePanel : MonoBehaviour
             case 0:
                 foreach (EnjoyConfigItem item in EnjoyConfig.Instance.EnjoyConfigList.Values)
                 {
-                    C_tempItem m_tempItem = new C_tempItem();
+                    QuestionsConfigItem m_tempItem = new QuestionsConfigItem();
                     m_tempItem.m_ID = item.m_ID;
                     m_tempItem.m_Question = item.m_Question;
                     m_tempItem.m_Correct = item.m_Correct;
@@ -290,7 +290,7 @@ public class UI_GamePanel : MonoBehaviour
             case 1:
                 foreach (EncyclopediaConfigItem item in EncyclopediaConfig.Instance.EncyclopediaConfigList.Values)
                 {
-                    C_tempItem m_tempItem = new C_tempItem();
+                    QuestionsConfigItem m_tempItem = new QuestionsConfigItem();
                     m_tempItem.m_ID = item.m_ID;
                     m_tempItem.m_Question = item.m_Question;
                     m_tempItem.m_Correct = item.m_Correct;
@@ -310,7 +310,7 @@ public class UI_GamePanel : MonoBehaviour
             case 2:
                 foreach (MusicConfigItem item in MusicConfig.Instance.MusicConfigList.Values)
                 {
-                    C_tempItem m_tempItem = new C_tempItem();
+                    QuestionsConfigItem m_tempItem = new QuestionsConfigItem();
                     m_tempItem.m_ID = item.m_ID;
                     m_tempItem.m_Question = item.m_Question;
                     m_tempItem.m_Correct = item.m_Correct;
@@ -330,7 +330,7 @@ public class UI_GamePanel : MonoBehaviour
             case 3:
                 foreach (HistoryConfigItem item in HistoryConfig.Instance.HistoryConfigList.Values)
                 {
-                    C_tempItem m_tempItem = new C_tempItem();
+                    QuestionsConfigItem m_tempItem = new QuestionsConfigItem();
                     m_tempItem.m_ID = item.m_ID;
                     m_tempItem.m_Question = item.m_Question;
                     m_tempItem.m_Correct = item.m_Correct;
@@ -350,7 +350,7 @@ public class UI_GamePanel : MonoBehaviour
             case 4:
                 foreach (GameConfigItem item in GameConfig.Instance.GameConfigList.Values)
                 {
-                    C_tempItem m_tempItem = new C_tempItem();
+                    QuestionsConfigItem m_tempItem = new QuestionsConfigItem();
                     m_tempItem.m_ID = item.m_ID;
                     m_tempItem.m_Question = item.m_Question;
                     m_tempItem.m_Correct = item.m_Correct;
@@ -370,7 +370,7 @@ public class UI_GamePanel : MonoBehaviour
             case 5:
                 foreach (DongmanConfigItem item in DongmanConfig.Instance.DongmanConfigList.Values)
                 {
-                    C_tempItem m_tempItem = new C_tempItem();
+                    QuestionsConfigItem m_tempItem = new QuestionsConfigItem();
                     m_tempItem.m_ID = item.m_ID;
                     m_tempItem.m_Question = item.m_Question;
                     m_tempItem.m_Correct = item.m_Correct;
@@ -390,7 +390,7 @@ public class UI_GamePanel : MonoBehaviour
             case 6:
                 foreach (SportsConfigItem item in SportsConfig.Instance.SportsConfigList.Values)
                 {
-                    C_tempItem m_tempItem = new C_tempItem();
+                    QuestionsConfigItem m_tempItem = new QuestionsConfigItem();
                     m_tempItem.m_ID = item.m_ID;
                     m_tempItem.m_Question = item.m_Question;
                     m_tempItem.m_Correct = item.m_Correct;

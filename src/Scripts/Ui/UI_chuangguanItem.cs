@@ -5,7 +5,7 @@ public class StageItem : MonoBehaviour
 {
     public int m_stageID;
     public GameObject m_lockGameobject;
-    public UISprite[] m_GameStartList;
+    public UISprite[] m_GameStarList;
     public UILabel m_label;
     public UISprite m_sprite;
 
@@ -150,9 +150,9 @@ public class StageItem : MonoBehaviour
 
     public void DisableStars()
     {
-        for(int i = 0; i<m_GameStartList.Length; i++)
+        for(int i = 0; i<m_GameStarList.Length; i++)
         {
-            m_GameStartList[i].enabled = false;
+            m_GameStarList[i].enabled = false;
         }
     }
 }

@@ -6,6 +6,6 @@ public class Btn_end : MonoBehaviour
     {
         UI_End.Instance.SetShow(false);
         UICamera.selectedObject = Hero.Myhero.m_lastBtn;
-        UI_stageselect.Instance.SetDates(Hero.Myhero.m_TixingToStart);
+        UI_stageselect.Instance.SetData(Hero.Myhero.m_TixingToStart);
     }
 }

@@ -47,7 +47,7 @@ public class UI_Tilitips : MonoBehaviour
         }
         if (m_bValue)
         {
-            SetDates(m_isForceEnter);
+            SetData(m_isForceEnter);
             if (UI_GamePanel.Instance != null)
             {
                 UI_GamePanel.Instance.m_CanCounting = false;
@@ -77,7 +77,7 @@ public class UI_Tilitips : MonoBehaviour
         }
     }
 
-    private void SetDates(bool m_forceenter)
+    private void SetData(bool m_forceenter)
     {
         if (m_forceenter)
         {

@@ -19,13 +19,13 @@ public class UI_TixingPanel : MonoBehaviour
             m_IsShow = false;
         }
         UIpanelLoad.m_broadcastStart += Start_Game;
-        GameControl.RefreshSPHandle += RefreshSPdate;
+        GameControl.RefreshSPHandle += RefreshSPdata;
     }
 
     void OnDestroy()
     {
         UIpanelLoad.m_broadcastStart -= Start_Game;
-        GameControl.RefreshSPHandle -= RefreshSPdate;
+        GameControl.RefreshSPHandle -= RefreshSPdata;
     }
     #endregion singleton instance
 
@@ -83,7 +83,7 @@ public class UI_TixingPanel : MonoBehaviour
         m_ifIni = true;
         UICamera.selectedObject = m_TableList[0];
 
-        SetDate();
+        SetData();
     }
 
     void Update()
@@ -177,7 +177,7 @@ public class UI_TixingPanel : MonoBehaviour
         }
     }
 
-    public void RefreshSPdate()
+    public void RefreshSPdata()
     {
         m_lb_SP.text = Hero.Myhero.m_SP.ToString();
         m_lb_SPCD.text = GameControl.Instance.SetSPCDData(Hero.Myhero.m_SPCD);
@@ -196,7 +196,7 @@ public class UI_TixingPanel : MonoBehaviour
         }
     }
 
-    public void SetDate()
+    public void SetData()
     {
         if (m_ifIni)
         {
@@ -234,7 +234,7 @@ public class UI_TixingPanel : MonoBehaviour
 
     private void _SetReturn()
     {
-        SetDate();
+        SetData();
         if ((UI_stageselect.Instance != null) && (UI_stageselect.Instance.m_IsShow))
         {
             UI_stageselect.Instance.SetShow(false);

@@ -19,13 +19,13 @@ public class UI_stageselect : MonoBehaviour
             m_IsShow = false;
         }
         UIpanelLoad.m_broadcastStart += Start_Game;
-        GameControl.RefreshSPHandle += RefreshSPdate;
+        GameControl.RefreshSPHandle += RefreshSPdata;
     }
 
     void OnDestroy()
     {
         UIpanelLoad.m_broadcastStart -= Start_Game;
-        GameControl.RefreshSPHandle -= RefreshSPdate;
+        GameControl.RefreshSPHandle -= RefreshSPdata;
     }
     #endregion singleton instance
 
@@ -67,7 +67,7 @@ public class UI_stageselect : MonoBehaviour
         GameControl.Instance.CheckSP();
     }
 
-    public void RefreshSPdate()
+    public void RefreshSPdata()
     {
         m_lb_SP.text = Hero.Myhero.m_SP.ToString();
         m_lb_SPCD.text = GameControl.Instance.SetSPCDData(Hero.Myhero.m_SPCD);
@@ -124,10 +124,10 @@ public class UI_stageselect : MonoBehaviour
         m_TixingSprite.MakePixelPerfect();
         m_TixingSprite.transform.localScale = scale;
 
-        SetDates(m_tixing);
+        SetData(m_tixing);
     }
 
-    public void SetDates(int m_tixing)
+    public void SetData(int m_tixing)
     {
         for (int i = 0; i < m_StageItemList.Length; i++)
         {
@@ -146,16 +146,16 @@ public class UI_stageselect : MonoBehaviour
                 m_StageItemList[i].m_canPress = true;
                 if (m_Num >= 6 && m_Num<8)
                 {
-                    m_StageItemList[i].m_GameStartList[0].enabled = true;
+                    m_StageItemList[i].m_GameStarList[0].enabled = true;
                 }else if (m_Num >= 8 && m_Num < 10)
                 {
-                    m_StageItemList[i].m_GameStartList[0].enabled = true;
-                    m_StageItemList[i].m_GameStartList[1].enabled = true;
+                    m_StageItemList[i].m_GameStarList[0].enabled = true;
+                    m_StageItemList[i].m_GameStarList[1].enabled = true;
                 }else if(m_Num == 10)
                 {
-                    m_StageItemList[i].m_GameStartList[0].enabled = true;
-                    m_StageItemList[i].m_GameStartList[1].enabled = true;
-                    m_StageItemList[i].m_GameStartList[2].enabled = true;
+                    m_StageItemList[i].m_GameStarList[0].enabled = true;
+                    m_StageItemList[i].m_GameStarList[1].enabled = true;
+                    m_StageItemList[i].m_GameStarList[2].enabled = true;
                 }
             }
             
@@ -184,7 +184,7 @@ public class UI_stageselect : MonoBehaviour
                 for (int i = 0; i < GetStarNum(Hero.Myhero.m_ShowStar); i++)
                 {
                     object[] m_object = new object[3];
-                    m_object[0] = m_StageItemList[Hero.Myhero.m_ShowStar].m_GameStartList[i];
+                    m_object[0] = m_StageItemList[Hero.Myhero.m_ShowStar].m_GameStarList[i];
                     m_object[1] = i;
                     StartCoroutine(playStar(m_object));
                 }
@@ -213,7 +213,7 @@ public class UI_stageselect : MonoBehaviour
     private IEnumerator Can_Press(float m_time)
     {
         yield return new WaitForSeconds(m_time);
-        SetDates(Hero.Myhero.m_TixingToStart);
+        SetData(Hero.Myhero.m_TixingToStart);
     }
 
     private void setUnlock()
